@@ -8,13 +8,10 @@ using VALRIDORPartnerConnect.Model;
 using System.Web.Script.Serialization;
 using VALRIDORPartnerConnect.Model.Empanel;
 using BookingService;
-using VALRIDORPartnerConnect.DAL.Messaging;
 using VALRIDORPartnerConnect.DAL.Empanel;
-using VALRIDORPartnerConnect.DAL.Payment;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data.Common;
 using System.IO;
-using VALRIDORPartnerConnect.CommonUtility.Encryption;
 using System.ServiceModel.Web;
 
 namespace BookingConsole

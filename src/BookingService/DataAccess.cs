@@ -24,9 +24,7 @@ namespace BookingService
                 }
                 catch (Exception ex)
                 {
-                    // Rethrowing with throw ex resets the stack trace, so the logged trace starts
-                    // here.
-                    throw ex;
+                    throw;
                 }
                 finally
                 {
