@@ -211,7 +211,7 @@ namespace BookingConsole
                 empanelmentContact = GetEmpanelmentContactDetails(EmplContID);
                 string client_output;
 
-                string restAPIurl = "https://bookings.example:8085/HerokuCommonAPI/getViewBookings?pancrd=" + empanelmentContact.Pan_No;
+                string restAPIurl = System.Configuration.ConfigurationManager.AppSettings["BookingServiceUrl"] + empanelmentContact.Pan_No;
                 // Pan_No is already a string, so this ToString has no effect; a null contact
                 // throws here and is caught below without anything being recorded.
                 Log("PanNo", empanelmentContact.Pan_No.ToString());
@@ -268,7 +268,7 @@ namespace BookingConsole
                 {
                     string client_output;
 
-                    string restAPIurl = "https://bookings.example:8085/HerokuCommonAPI/getViewBookings?pancrd=" + empanelmentContact.Pan_No;
+                    string restAPIurl = System.Configuration.ConfigurationManager.AppSettings["BookingServiceUrl"] + empanelmentContact.Pan_No;
                     Log("PanNo", empanelmentContact.Pan_No.ToString());
                     System.Net.WebRequest client = System.Net.WebRequest.Create(restAPIurl);
                     // 400000 ms is 400 seconds, or 6 minutes 40 seconds.
