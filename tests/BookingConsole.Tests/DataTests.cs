@@ -1,6 +1,5 @@
 using System.Data;
 using System.Data.Common;
-using System.Linq;
 using BookingService;
 using VALRIDORPartnerConnect.Model;
 using Xunit;
@@ -9,11 +8,6 @@ namespace BookingConsole.Tests
 {
     public class DataTests
     {
-        static string[] Column(DataTable table, string column)
-        {
-            return table.Rows.Cast<DataRow>().Select(r => r[column].ToString()).OrderBy(v => v).ToArray();
-        }
-
         [Fact]
         public void GetEmpanelmentContactDetails_ReadsTheStoredContact_OrGivesNull()
         {
@@ -44,7 +38,7 @@ namespace BookingConsole.Tests
                 new[] { row["BookingNo"], row["CustomerName"], row["Project"], row["Unit"], row["BookingDate"] });
 
             Program.DeleteBrokerBooking("T-E1", "T-C1");
-            Assert.Equal(new[] { "B-2" }, Column(Db.Query("SELECT BookingNo FROM BrokerBooking WHERE EmplID = @p0", "T-E1"), "BookingNo"));
+            Assert.Equal(new[] { "B-2" }, Db.Column(Db.Query("SELECT BookingNo FROM BrokerBooking WHERE EmplID = @p0", "T-E1")));
         }
 
         [Fact]
@@ -59,7 +53,7 @@ namespace BookingConsole.Tests
                 new[] { row["EnquiryNo"], row["CustomerName"], row["Project"], row["EnquiryDate"] });
 
             Program.DeleteBrokerEnquiry("T-E1", "T-C1");
-            Assert.Equal(new[] { "E-2" }, Column(Db.Query("SELECT EnquiryNo FROM BrokerEnquiry WHERE EmplID = @p0", "T-E1"), "EnquiryNo"));
+            Assert.Equal(new[] { "E-2" }, Db.Column(Db.Query("SELECT EnquiryNo FROM BrokerEnquiry WHERE EmplID = @p0", "T-E1")));
         }
 
         [Fact]
@@ -70,7 +64,7 @@ namespace BookingConsole.Tests
 
             DataSet dataSet = new DataAccess().GetDataSet("usp_GetBookingEmplID", ref dbCommand, "@Flag", SqlDbType.VarChar, "A");
 
-            Assert.Contains("T-C4", Column(dataSet.Tables[0], "EmplID"));
+            Assert.Contains("T-C4", Db.Column(dataSet.Tables[0]));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Configuration;
 using System.Data;
+using System.Linq;
 using MySqlConnector;
 using Xunit;
 
@@ -22,6 +23,12 @@ namespace BookingConsole.Tests
                 new MySqlDataAdapter(command).Fill(table);
                 return table;
             }
+        }
+
+        // The first column's values, as strings, in order.
+        public static string[] Column(DataTable table)
+        {
+            return table.Rows.Cast<DataRow>().Select(r => r[0].ToString()).OrderBy(v => v).ToArray();
         }
     }
 }

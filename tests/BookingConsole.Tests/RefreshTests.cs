@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -19,8 +18,7 @@ namespace BookingConsole.Tests
 
         static string[] Bookings(string emplContID)
         {
-            return Db.Query("SELECT BookingNo FROM BrokerBooking WHERE EmplContID = @p0 ORDER BY BookingNo", emplContID)
-                .Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToArray();
+            return Db.Column(Db.Query("SELECT BookingNo FROM BrokerBooking WHERE EmplContID = @p0", emplContID));
         }
 
         // Starts stubs/booking_service.py and waits until it listens where App.config points.
