@@ -13,6 +13,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data.Common;
 using System.IO;
 using System.ServiceModel.Web;
+using System.Transactions;
 
 namespace BookingConsole
 {
@@ -227,17 +228,18 @@ namespace BookingConsole
 
                 // Existing bookings are deleted only after the fetch and deserialise have
                 // succeeded, so a failed request leaves the old rows in place.
-                DeleteBrokerBooking(empanelmentContact.EmpanelmentID, EmplContID);
-                Log("Activity", "Adding Bookings");
-                foreach (mBrokerBookingSFDC bookingSFDC in listBrokerBooking)
+                using (TransactionScope scope = new TransactionScope())
                 {
-                    var bookingObj = bookingSFDC.ToBrokerBooking();
-                    bookingObj.EmplContID = EmplContID;
-                    bookingObj.EmplID = empanelmentContact.EmpanelmentID;
-                    // Each booking is inserted with a separate call and there is no transaction;
-                    // if an insert fails partway, the broker is left with only some of the fetched
-                    // bookings.
-                    AddBrokerBooking(bookingObj);
+                    DeleteBrokerBooking(empanelmentContact.EmpanelmentID, EmplContID);
+                    Log("Activity", "Adding Bookings");
+                    foreach (mBrokerBookingSFDC bookingSFDC in listBrokerBooking)
+                    {
+                        var bookingObj = bookingSFDC.ToBrokerBooking();
+                        bookingObj.EmplContID = EmplContID;
+                        bookingObj.EmplID = empanelmentContact.EmpanelmentID;
+                        AddBrokerBooking(bookingObj);
+                    }
+                    scope.Complete();
                 }
             }
             catch (Exception ex)
@@ -284,14 +286,20 @@ namespace BookingConsole
 
                     // The first argument fills EmplID, so EmpanelmentID and EmplContID together
                     // scope the delete.
-                    DeleteBrokerBooking(empanelmentContact.EmpanelmentID, EmplContID);
-                    Log("Activity", "Adding Bookings");
-                    foreach (mBrokerBookingSFDC bookingSFDC in listBrokerBooking)
+                    // The delete and the inserts share one transaction, so an insert that fails
+                    // partway leaves the broker's stored bookings as they were.
+                    using (TransactionScope scope = new TransactionScope())
                     {
-                        var bookingObj = bookingSFDC.ToBrokerBooking();
-                        bookingObj.EmplContID = EmplContID;
-                        bookingObj.EmplID = empanelmentContact.EmpanelmentID;
-                        AddBrokerBooking(bookingObj);
+                        DeleteBrokerBooking(empanelmentContact.EmpanelmentID, EmplContID);
+                        Log("Activity", "Adding Bookings");
+                        foreach (mBrokerBookingSFDC bookingSFDC in listBrokerBooking)
+                        {
+                            var bookingObj = bookingSFDC.ToBrokerBooking();
+                            bookingObj.EmplContID = EmplContID;
+                            bookingObj.EmplID = empanelmentContact.EmpanelmentID;
+                            AddBrokerBooking(bookingObj);
+                        }
+                        scope.Complete();
                     }
                 }
             }
