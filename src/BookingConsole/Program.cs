@@ -49,7 +49,7 @@ namespace BookingConsole
                     Log("Progess", currentRIndex + "/" + totalRows);
                     // ToString turns a DBNull id into an empty string, which is then passed on as
                     // an id rather than skipped.
-                    string EmplContID= (string)row["EmplID"].ToString();
+                    string EmplContID= row["EmplID"].ToString();
                     UpdateData(EmplContID);
                 }
             }
@@ -213,9 +213,8 @@ namespace BookingConsole
                 string client_output;
 
                 string restAPIurl = System.Configuration.ConfigurationManager.AppSettings["BookingServiceUrl"] + empanelmentContact.Pan_No;
-                // Pan_No is already a string, so this ToString has no effect; a null contact
-                // throws here and is caught below without anything being recorded.
-                Log("PanNo", empanelmentContact.Pan_No.ToString());
+                // A null contact throws above and is caught below without anything being recorded.
+                Log("PanNo", empanelmentContact.Pan_No);
                 System.Net.WebRequest client = System.Net.WebRequest.Create(restAPIurl);
                 
                 using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)client.GetResponse())
@@ -271,7 +270,7 @@ namespace BookingConsole
                     string client_output;
 
                     string restAPIurl = System.Configuration.ConfigurationManager.AppSettings["BookingServiceUrl"] + empanelmentContact.Pan_No;
-                    Log("PanNo", empanelmentContact.Pan_No.ToString());
+                    Log("PanNo", empanelmentContact.Pan_No);
                     System.Net.WebRequest client = System.Net.WebRequest.Create(restAPIurl);
                     // 400000 ms is 400 seconds, or 6 minutes 40 seconds.
                     client.Timeout = 400000;
