@@ -78,7 +78,7 @@ namespace BookingConsole
             BookingService.DataAccess dataAccess = new BookingService.DataAccess();
             // Names, types, values and directions are passed in groups of four, in that order;
             // BuildSqlParameterArray depends on this layout.
-            DataSet dataSet = dataAccess.GetDataSet("usp_EmpanelmentContact", ref dbCommand,
+            return dataAccess.GetDataSet("usp_EmpanelmentContact", ref dbCommand,
                 "@EmplContID", SqlDbType.VarChar, empl.EmplContID, ParameterDirection.Input,
                 "@Name", SqlDbType.VarChar, empl.Name, ParameterDirection.Input,
                 "@Mobile", SqlDbType.VarChar, empl.Mobile, ParameterDirection.Input,
@@ -128,7 +128,6 @@ namespace BookingConsole
 
                 "@Flag", SqlDbType.VarChar, flag, ParameterDirection.Input
                 );
-            return dataSet;
         }
 
         /// <summary>
